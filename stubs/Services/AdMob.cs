@@ -1,0 +1,72 @@
+// Stand-in for the AdMob part of Stan's Android Native plug-in: no network, no real ads. The unit
+// ids and targeting are only kept. Online an interstitial loads and a shown banner goes on screen
+// (printed); offline nothing loads.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public enum GoogleGender { Unknown, Male, Female }
+
+public enum AndroidMonth { JANUARY, FEBRUARY, MARCH, APRIL, MAY, JUNE, JULY, AUGUST, SEPTEMBER, OCTOBER, NOVEMBER, DECEMBER }
+
+public enum GADBannerSize { BANNER, SMART_BANNER }
+
+public class AndroidAdMobController : SA_Singleton<AndroidAdMobController> {
+
+	internal string bannerUnitId, interstitialUnitId;
+	internal GoogleGender gender;
+	internal List<string> keywords = new List<string>();
+	internal DateTime birthday;
+	internal bool childDirected;
+	internal bool interstitialLoaded;
+
+	static bool Online() { return Application.internetReachability != NetworkReachability.NotReachable; }
+
+	public void Init(string bannerUnitId) { this.bannerUnitId = bannerUnitId; }
+	public void SetInterstisialsUnitID(string unitId) { interstitialUnitId = unitId; }
+	public void SetGender(GoogleGender gender) { this.gender = gender; }
+	public void AddKeyword(string keyword) { keywords.Add(keyword); }
+	public void SetBirthday(int year, AndroidMonth month, int day) { birthday = new DateTime(year, (int)month + 1, day); }
+	public void TagForChildDirectedTreatment(bool tag) { childDirected = tag; }
+
+	public void StartInterstitialAd() { LoadInterstitialAd(); }
+
+	public void LoadInterstitialAd() {
+		if (Online())
+			interstitialLoaded = true;
+	}
+
+	public void ShowInterstitialAd() {
+		if (interstitialLoaded && Online()) {
+			interstitialLoaded = false;
+			Debug.Log("AdMob: interstitial shown");
+		}
+	}
+
+	public GoogleMobileAdBanner CreateAdBanner(TextAnchor anchor, GADBannerSize size) {
+		return new GoogleMobileAdBanner(anchor, size);
+	}
+}
+
+public class GoogleMobileAdBanner {
+
+	internal TextAnchor anchor;
+	internal GADBannerSize size;
+	bool onScreen;
+
+	internal GoogleMobileAdBanner(TextAnchor anchor, GADBannerSize size) {
+		this.anchor = anchor;
+		this.size = size;
+	}
+
+	public bool IsOnScreen { get { return onScreen; } }
+
+	public void Show() {
+		onScreen = Application.internetReachability != NetworkReachability.NotReachable;
+		Debug.Log(onScreen ? "AdMob: " + size + " banner shown at " + anchor : "AdMob: offline, no banner");
+	}
+
+	public void Hide() {
+		onScreen = false;
+	}
+}
