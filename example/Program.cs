@@ -182,7 +182,7 @@ public static class Game
 		Image image = go.GetComponent<Image>();
 		Sprite sprite = image == null ? null : image.overrideSprite ?? image.sprite;
 		if (image != null && (image.fillAmount < 1f || sprite != null))
-			s.Append(path + ":" + (image.fillAmount < 1f ? string.Format(Invariant, " fill {0:F2}", image.fillAmount) : "") + (sprite != null ? " sprite " + sprite.name : "") + "\n");
+			s.Append(path + ":" + (image.fillAmount < 1f ? string.Format(Invariant, " fill {0:F2}", image.fillAmount) : "") + (sprite != null ? " sprite " + sprite.name : "") + (image.alpha == 0f ? " (faded)" : "") + "\n");
 		Selectable control = go.GetComponent<Selectable>();
 		if (control is Toggle toggle)
 			s.Append(path + ": " + (toggle.isOn ? "on" : "off") + "\n");

@@ -43,7 +43,7 @@ public static class Scenes
 	}
 
 	// What the inspector holds for a script: every unset Text, Image, Button, Toggle, Slider or AudioSource
-	// field gets a child object of its own under `under`; unset sprites and clips get blank placeholders.
+	// field gets a child object of its own under `under`; unset sprites, clips and images' art are blank placeholders.
 	static T Wire<T>(T target, GameObject under)
 	{
 		foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
@@ -62,7 +62,10 @@ public static class Scenes
 				GameObject child = Obj(f.Name, under);
 				if (typeof(Selectable).IsAssignableFrom(t))
 					child.AddComponent<Image>();
-				f.SetValue(target, child.AddComponent(t));
+				Component part = child.AddComponent(t);
+				if (part is Image image)
+					image.sprite = new Sprite { name = f.Name };
+				f.SetValue(target, part);
 			}
 		}
 		return target;

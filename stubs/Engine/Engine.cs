@@ -55,9 +55,10 @@ namespace UnityEngine
 		}
 
 		// A fresh play: every object gone and every static field of the engine, its plug-ins and the game's
-		// scripts (Assembly-CSharp) back to its default, as Unity's domain reload does.
+		// scripts (Assembly-CSharp) back to its default, as Unity's domain reload does. The phone's network stays.
 		public static void Reset()
 		{
+			NetworkReachability network = reachability;
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				string n = a.GetName().Name;
@@ -73,6 +74,7 @@ namespace UnityEngine
 				}
 			}
 			Init();
+			reachability = network;
 		}
 
 		public static void AddScene(int buildIndex, string name, Action build)
