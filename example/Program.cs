@@ -27,7 +27,7 @@ public static class Game
 		while (!Engine.quitting && (line = Console.ReadLine()) != null)
 		{
 			Console.WriteLine("> " + line);
-			Do(line);
+			Engine.Run(() => Do(line));
 		}
 	}
 

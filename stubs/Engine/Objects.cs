@@ -161,7 +161,7 @@ namespace UnityEngine
 		public Vector3 position;
 		public Quaternion localRotation = Quaternion.identity;
 
-		public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentT; } }
 		public Transform root { get { return parentT == null ? this : parentT.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }

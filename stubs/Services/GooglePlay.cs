@@ -79,7 +79,8 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 	internal void SignIn(string account) {
 		currentAccount = account;
 		int at = account.IndexOf('@');
-		player = new GooglePlayerTemplate(at < 0 ? account : account.Substring(0, at), new Texture2D(96, 96));
+		string name = at < 0 ? account : account.Substring(0, at);
+		player = new GooglePlayerTemplate(name, new Texture2D(96, 96) { name = name + "'s icon" });	// blank art
 	}
 
 	public void SubmitScore(string leaderboardName, long score) {
@@ -98,6 +99,4 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager> {
 			text += " " + board.Key + " = " + board.Value + ";";
 		Debug.Log(text);
 	}
-
-	internal Dictionary<string, long> Boards { get { return boards; } }	// for tests
 }
