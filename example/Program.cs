@@ -82,8 +82,14 @@ public static class Game
 		}
 	}
 
-	static Type FindType(string name)
+	// "Type.member": the script type, and the member's name.
+	static Type FindType(string typeAndMember, out string member)
 	{
+		int dot = typeAndMember.LastIndexOf('.');
+		member = typeAndMember.Substring(dot + 1);
+		if (dot < 0)
+			return null;
+		string name = typeAndMember.Substring(0, dot);
 		return typeof(GameController).Assembly.GetType(name) ?? typeof(Engine).Assembly.GetType(name);
 	}
 
@@ -98,15 +104,14 @@ public static class Game
 	static void Click(string rest)
 	{
 		string[] w = rest.Split(' ', 2);
-		int dot = w[0].LastIndexOf('.');
-		Type type = dot < 0 ? null : FindType(w[0].Substring(0, dot));
+		string name;
+		Type type = FindType(w[0], out name);
 		Component target = type == null ? null : UnityEngine.Object.FindObjectOfType(type) as Component;
 		if (target == null)
 		{
 			Console.WriteLine("Nothing on the screen does " + w[0]);
 			return;
 		}
-		string name = w[0].Substring(dot + 1);
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
 		{
 			ParameterInfo[] ps = m.GetParameters();
@@ -123,9 +128,9 @@ public static class Game
 	static void Set(string rest)
 	{
 		string[] w = rest.Split(' ', 2);
-		int dot = w[0].LastIndexOf('.');
-		Type type = dot < 0 ? null : FindType(w[0].Substring(0, dot));
-		FieldInfo f = type == null ? null : type.GetField(w[0].Substring(dot + 1));
+		string name;
+		Type type = FindType(w[0], out name);
+		FieldInfo f = type == null ? null : type.GetField(name);
 		object target = f == null || f.IsStatic ? null : UnityEngine.Object.FindObjectOfType(type);
 		if (f == null || (!f.IsStatic && target == null) || w.Length < 2)
 			Console.WriteLine("Nothing to set: " + rest);

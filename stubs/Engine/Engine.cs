@@ -189,12 +189,17 @@ namespace UnityEngine
 				{
 					if (now && g.activeInHierarchy)
 						Activate(c);
-					else if (!now && c is Behaviour b && b.enabledSent)
-					{
-						b.enabledSent = false;
-						Send(b, "OnDisable");
-					}
+					else if (!now)
+						Disable(c as Behaviour);
 				}
+		}
+
+		static void Disable(Behaviour b)
+		{
+			if (b == null || !b.enabledSent)
+				return;
+			b.enabledSent = false;
+			Send(b, "OnDisable");
 		}
 
 		internal static void Destroy(Object obj)
@@ -224,11 +229,7 @@ namespace UnityEngine
 			if (c == null)
 				return;
 			Behaviour b = c as Behaviour;
-			if (b != null && b.enabledSent)
-			{
-				b.enabledSent = false;
-				Send(b, "OnDisable");
-			}
+			Disable(b);
 			if (b != null && b.awoken)
 				Send(b, "OnDestroy");
 			c.destroyed = true;
