@@ -22,6 +22,8 @@ public static class Game
 				data = args[i + 1];
 			else if (args[i] == "--notification")
 				notification = int.Parse(args[i + 1]);
+			else if (args[i] == "--net")
+				Do("net " + args[i + 1]);
 		Start(data, notification);
 		string line;
 		while (!Engine.quitting && (line = Console.ReadLine()) != null)
@@ -118,10 +120,22 @@ public static class Game
 			string[] given = w.Length < 2 ? new string[0] : ps.Length == 1 ? new[] { w[1] } : w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (m.Name != name || ps.Length != given.Length)
 				continue;
+			string control;
+			if (Scenes.Controls.TryGetValue(w[0], out control))
+				Engine.Run(() => SetControl((Selectable)type.GetField(control).GetValue(target), Convert(given[0], ps[0].ParameterType)));
 			Engine.Run(() => m.Invoke(target, Array.ConvertAll(ps, p => Convert(given[p.Position], p.ParameterType))));
 			return;
 		}
 		Console.WriteLine(type.Name + " has no " + name + " taking " + (w.Length - 1) + " argument(s)");
+	}
+
+	// A toggle flips, a slider moves, before it sends its method.
+	static void SetControl(Selectable control, object value)
+	{
+		if (control is Toggle toggle)
+			toggle.isOn = (bool)value;
+		else if (control is Slider slider)
+			slider.value = (float)value;
 	}
 
 	// A public field, static or of the first active script.

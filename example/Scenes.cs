@@ -1,12 +1,21 @@
 // The game's scenes, built in code as Unity's scene files would hold them: objects, the scripts on them
 // and their inspector fields wired. No game logic here.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
 public static class Scenes
 {
+	// The methods a toggle or slider sends, and that control: the field on the script it calls.
+	public static readonly Dictionary<string, string> Controls = new Dictionary<string, string>
+	{
+		{ "ButtonClickActions.setSound", "Sounds" },
+		{ "ButtonClickActions.setMusic", "Musics" },
+		{ "PauseMenu.setValue", "SensitivitySlider" },
+	};
+
 	public static void Register()
 	{
 		Engine.AddScene(0, "Main", MainScene);

@@ -27,7 +27,7 @@ namespace UnityEngine
 		public bool isPlaying { get; private set; }
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { oneShot = clip; }
+		public void PlayOneShot(AudioClip clip) { oneShot = clip; Debug.Log("Sound: " + clip.name); }
 	}
 
 	public class AnimationClip : Object { }
