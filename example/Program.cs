@@ -165,7 +165,7 @@ public static class Game
 		Engine.Step(Frame);
 	}
 
-	// What the player sees and hears: the scene, every active text, image fill and sprite, control, sound.
+	// What the player sees and hears: the scene, every active text, image fill and sprite, control, sound, the menu deer.
 	public static string Screen()
 	{
 		StringBuilder s = new StringBuilder("Scene: " + Application.loadedLevelName + "\n");
@@ -175,6 +175,12 @@ public static class Game
 		AllAds ads = UnityEngine.Object.FindObjectOfType<AllAds>();
 		if (ads != null && ads.banner != null)
 			s.Append("Banner: " + (ads.banner.IsOnScreen ? "on screen" : "hidden") + "\n");
+		MainMenuDeerShowHide deer = UnityEngine.Object.FindObjectOfType<MainMenuDeerShowHide>();
+		if (deer != null && deer.DeerObjSkin != null)
+			s.Append("Menu deer: " + (deer.DeerObjSkin.enabled ? "shown" : "hidden") + "\n");
+		GameObject deerCamera = GameObject.FindWithTag("CameraAnimal");
+		if (deerCamera != null)
+			s.Append("Menu deer camera: " + (deerCamera.GetComponent<Camera>().enabled ? "on" : "off") + "\n");
 		MouseLooking look = UnityEngine.Object.FindObjectOfType<MouseLooking>();
 		if (look != null)
 		{
