@@ -294,14 +294,23 @@ public class AllAds : MonoBehaviour
 		}
 	}
 
+	void removeDoubleRewardHandlers ()
+	{
+		Chartboost.didDismissRewardedVideo -= Chartboost_didDismissRewardedVideo;
+		Chartboost.didCompleteRewardedVideo -= Chartboost_didCompleteRewardedVideo;
+		Chartboost.didFailToLoadRewardedVideo -= Chartboost_didFailToLoadRewardedVideo;
+	}
+
 	void Chartboost_didFailToLoadRewardedVideo (CBLocation arg1, CBImpressionError arg2)
 	{
+		removeDoubleRewardHandlers ();
 		print ("You failed it bastered");
 		GameUp gup = FindObjectOfType<GameUp>();
 		gup.doubleReward("failed");
 	}
 
 	void Chartboost_didCompleteRewardedVideo (CBLocation arg1, int arg2) {
+		removeDoubleRewardHandlers ();
 		print ("You Completed it bastered");
 		GameUp gup = FindObjectOfType<GameUp>();
 		gup.doubleReward("completed");
@@ -309,6 +318,7 @@ public class AllAds : MonoBehaviour
 
 
 	void Chartboost_didDismissRewardedVideo (CBLocation obj) {
+		removeDoubleRewardHandlers ();
 		print ("You skipped it bastered");
 		GameUp gup = FindObjectOfType<GameUp>();
 		gup.doubleReward("incomplete");

@@ -63,6 +63,13 @@ public class GameController : MonoBehaviour
 			menu.SetActive (menu.name == name);
 			found |= menu.name == name;
 		}
+		MainMenuDeerShowHide deer = FindObjectOfType<MainMenuDeerShowHide> ();
+		if (found && deer != null) {
+			if (name == "MainMenu")
+				deer.ShowDeer ();
+			else
+				deer.HideDeer ();
+		}
 		if (found)
 			currentMenu = name;
 		return found;
@@ -155,6 +162,7 @@ public class GameController : MonoBehaviour
 		if (need > 0 && total >= need) {
 			total -= need;
 			PlayerPrefs.SetInt ("curr_lvl", currentLvl + 1);
+			FindObjectOfType<PlayerLevels> ().Start ();
 		}
 		PlayerPrefs.SetInt ("curr_xp", total);
 		ShowTotals ();

@@ -85,6 +85,7 @@ public class GamePlayController : MonoBehaviour
 		targetText.text = (total_target - targetKilled).ToString ();
 		progressTxt.text = PlayerPrefs.GetString ("GPTarget") + " Remaining";
 		PlayerPrefs.SetInt ("LevelBonus", 0);
+		PlayerPrefs.SetInt ("PlayerGameScore", 0);
 		Time.timeScale = 1;
 		time = PlayerPrefs.GetFloat ("GPTime");
 		isGameStarted = true;

@@ -24,7 +24,7 @@ public class PlayerLevels : MonoBehaviour
         return path + "/Documents";
     }
     private int size;
-    void Start()
+    public void Start()
     {
 
         TextAsset textAsset = (TextAsset)Resources.Load("CustomData/PlayerLevels");

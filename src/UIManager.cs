@@ -14,6 +14,8 @@ public class UIManager : MonoBehaviour
 		}
 		PlayerPrefs.SetString ("GPSeries", series);
 		PlayerPrefs.SetInt (season + series + "_Level", level);
+		PlayerPrefs.SetInt ("CurrentRifleLevel", level);
+		PlayerPrefs.SetInt ("CurrentShotgunLevel", level);
 
 		string objective = "";
 		TextAsset textAsset = Resources.Load ("CustomData/Missions") as TextAsset;
@@ -32,5 +34,6 @@ public class UIManager : MonoBehaviour
 		seasonText.text = season;
 		levelText.text = "Level " + level.ToString ();
 		objectiveText.text = objective;
+		FindObjectOfType<PlayModes> ().Load ();
 	}
 }

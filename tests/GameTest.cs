@@ -40,16 +40,16 @@ public abstract class GameTest : IDisposable
 	protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
 	// Level 1 of Spring started from the main menu; the first hunt opens with the sensitivity hint.
-	protected void Hunt()
+	protected void Hunt(bool online = true)
 	{
-		Start();
+		Start(online: online);
 		Do("click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring", "click PlayModes.PlayGame", "wait 1");
 	}
 
 	// Level 1 of Spring won with a score of 50.
-	protected void Win()
+	protected void Win(bool online = true)
 	{
-		Hunt();
+		Hunt(online);
 		Do("click PopUp.PopUpAction", "click GamePlayController.addScoreBonus 50 10", "click GamePlayController.getTarget 2", "wait 2.5");
 	}
 }

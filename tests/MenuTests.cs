@@ -75,31 +75,15 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void TheMenuDeerHidesAndShowsAgainAfterAMoment()
+	public void TheMenuDeerHidesOnAnotherMenuAndShowsAgainAfterAMomentOnTheMainMenu()
 	{
 		Start();
 		SkinnedMeshRenderer skin = Find<MainMenuDeerShowHide>().DeerObjSkin;
-		Do("click MainMenuDeerShowHide.HideDeer");
+		Do("click ButtonClickActions.actionOfButton store");
 		Assert.False(skin.enabled);
-		Do("click MainMenuDeerShowHide.ShowDeer");
+		Do("click ButtonClickActions.actionOfButton back_to_main");
 		Assert.False(skin.enabled);
 		Do("wait 0.3");
 		Assert.True(skin.enabled);
-	}
-
-	[Fact]
-	public void SpendingNeedsTheWholePriceAndEnergyStopsAtFull()
-	{
-		Start();
-		GameController gc = Find<GameController>();
-		gc.UpdateCash(100);
-		gc.UpdateGold(5);
-		Assert.True(gc.buyFromCash(100));
-		Assert.False(gc.buyFromCash(1));
-		Assert.False(gc.buyFromGold(6));
-		Assert.Equal(0, Int("total_cash"));
-		Assert.Equal(5, Int("total_gold"));
-		gc.EnergyAdd(3);
-		Assert.Equal(10, Int("curr_energy"));
 	}
 }

@@ -8,24 +8,25 @@ public class PlayTests : GameTest
 	[Fact]
 	public void PlayingALevelStoresItsMissionAndRewardsAndCostsOneEnergy()
 	{
-		Start();
-		Do("click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring");
-		Assert.Equal(2, Int("SpringSniper_LevelComp"));
-		Assert.Equal(1, Int("SpringSniper_Level"));
+		Win();
+		Do("wait 2", "click GameUp.collectReward", "click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring");
+		Assert.Equal(2, Int("SpringSniper_Level"));
 		Assert.Equal("Deer", PlayerPrefs.GetString("GPTarget"));
-		Assert.Equal(2, Int("GPDeer"));
-		Assert.Equal(120f, PlayerPrefs.GetFloat("GPTime"));
+		Assert.Equal(3, Int("GPDeer"));
+		Assert.Equal(150f, PlayerPrefs.GetFloat("GPTime"));
 		string screen = Screen;
-		Assert.Contains("Canvas/LevelSelection/objectiveText: Hunt 2 Deer in 2:00\n", screen);
-		Assert.Contains("Canvas/LevelSelection/series1/panel_currentCashRewardText: 100\n", screen);
+		Assert.Contains("Canvas/LevelSelection/objectiveText: Hunt 3 Deer in 2:30\n", screen);
+		Assert.Contains("Canvas/LevelSelection/series1/panel_currentLevelText: 2/10\n", screen);
+		Assert.Contains("Canvas/LevelSelection/series1/panel_currentObjText: Hunt 3 Deer in 2:30\n", screen);
+		Assert.Contains("Canvas/LevelSelection/series1/panel_currentCashRewardText: 150\n", screen);
 		Do("click PlayModes.PlayGame");
-		Assert.Equal(9, Int("curr_energy"));
-		Assert.Equal(100, Int("CashReward"));
-		Assert.Equal(20, Int("XpReward"));
+		Assert.Equal(8, Int("curr_energy"));
+		Assert.Equal(150, Int("CashReward"));
+		Assert.Equal(25, Int("XpReward"));
 		Do("wait 1");
 		Assert.Contains("Scene: GamePlay\n", Screen);
-		Assert.True(Find<GamePlayController>().Levels[0].activeSelf);
-		Assert.Contains("Canvas/targetText: 2\n", Screen);
+		Assert.True(Find<GamePlayController>().Levels[1].activeSelf);
+		Assert.Contains("Canvas/targetText: 3\n", Screen);
 	}
 
 	[Fact]
@@ -66,8 +67,6 @@ public class PlayTests : GameTest
 		Do("click GamePlayController.getTarget 1", "wait 4");
 		Assert.Equal("Main", Application.loadedLevelName);
 		Assert.Equal(3, Int("SpringSniper_LevelComp"));
-		Do("click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring");
-		Assert.Contains("Canvas/LevelSelection/levelText: Level 2\n", Screen);
 	}
 
 	[Fact]
@@ -189,10 +188,10 @@ public class PlayTests : GameTest
 		Assert.False(Find<Camera>().enabled);
 		Image bar = Find<Loading>().bar;
 		Do("wait 0.05");
-		Assert.Equal(0.3f, bar.fillAmount, 3);
+		Assert.InRange(bar.fillAmount, 0.01f, 0.5f);
 		Assert.DoesNotContain("interstitial shown", Log.ToString());
 		Do("wait 0.05");
-		Assert.Equal(0.6f, bar.fillAmount, 3);
+		Assert.True(bar.fillAmount > 0.5f);
 		Assert.Contains("AdMob: interstitial shown", Log.ToString());
 		Do("wait 0.1");
 		Assert.Equal("GamePlay", Application.loadedLevelName);

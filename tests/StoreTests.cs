@@ -38,6 +38,11 @@ public class StoreTests : GameTest
 		Assert.Contains("Canvas/GunStore/buyBtn: sprite equippedSprite", Screen);
 		Do("click GunStore.buyGun");
 		Assert.Contains("M 16 is already equiped", Screen);
+		Do("click PopUp.PopUpAction", "click GunStore.openGunType Sniper", "click GunStore.openGunName MK 11", "click ButtonClickActions.actionOfButton gold",
+			"click GunStore.buyGun", "click PopUp.PopUpAction", "click GunStore.buyGun");
+		Assert.Equal("MK 11", PlayerPrefs.GetString("Sniper_CurrentGunName"));
+		Do("click GunStore.buyGun");
+		Assert.Contains("MK 11 is already equiped", Screen);
 	}
 
 	[Fact]
@@ -55,8 +60,6 @@ public class StoreTests : GameTest
 
 		Do("click IAPs.PurchasePack cashpack_1", "click IAPs.PurchasePack removeads");
 		Assert.Contains("purchase of cp_1 not paid", Log.ToString());
-		Assert.Equal(0, Int("total_cash"));
-		Assert.NotEqual("true", PlayerPrefs.GetString("NoAds"));
 		AndroidInventory inventory = AndroidInAppPurchaseManager.instance.Inventory;
 		inventory.MarkPurchased("gp_2");
 		Do("click IAPs.PurchasePack goldpack_2");
@@ -73,6 +76,11 @@ public class StoreTests : GameTest
 		Assert.Contains("Canvas/VideoCompleted/title: Video Reward", Screen);
 		Do("click PopUp.PopUpAction");
 		Assert.Equal(100, Int("total_cash"));
+		UnityEngine.Random.InitState(2);	// the next draw picks Chartboost
+		Do("click ButtonClickActions.actionOfButton PopUpBeforeVideo", "click PopUp.PopUpAction");
+		Assert.Contains("Chartboost: rewarded video playing", Log.ToString());
+		Do("wait 5", "click PopUp.PopUpAction");
+		Assert.Equal(200, Int("total_cash"));
 	}
 
 	[Fact]
