@@ -98,7 +98,6 @@ namespace UnityEngine
 		}
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { Prefs.Remove(key); Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
 		// For the host's prefs command: every key with its value.
 		public static IEnumerable<KeyValuePair<string, string>> All()
 		{

@@ -87,9 +87,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play(bool withChildren) { isPlaying = true; }
-		public void Stop(bool withChildren) { isPlaying = false; }
+		public void Play(bool withChildren) { }
+		public void Stop(bool withChildren) { }
 	}
 
 	public struct NavMeshHit

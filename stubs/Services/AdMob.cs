@@ -1,8 +1,6 @@
 // Stand-in for the AdMob part of Stan's Android Native plug-in: no network, no real ads. The unit
-// ids and targeting are only kept. Online an interstitial loads and a shown banner goes on screen
+// ids and targeting are not kept. Online an interstitial loads and a shown banner goes on screen
 // (printed); offline nothing loads.
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 public enum GoogleGender { Unknown, Male, Female }
@@ -13,21 +11,16 @@ public enum GADBannerSize { BANNER, SMART_BANNER }
 
 public class AndroidAdMobController : SA_Singleton<AndroidAdMobController> {
 
-	internal string bannerUnitId, interstitialUnitId;
-	internal GoogleGender gender;
-	internal List<string> keywords = new List<string>();
-	internal DateTime birthday;
-	internal bool childDirected;
 	internal bool interstitialLoaded;
 
 	static bool Online() { return Application.internetReachability != NetworkReachability.NotReachable; }
 
-	public void Init(string bannerUnitId) { this.bannerUnitId = bannerUnitId; }
-	public void SetInterstisialsUnitID(string unitId) { interstitialUnitId = unitId; }
-	public void SetGender(GoogleGender gender) { this.gender = gender; }
-	public void AddKeyword(string keyword) { keywords.Add(keyword); }
-	public void SetBirthday(int year, AndroidMonth month, int day) { birthday = new DateTime(year, (int)month + 1, day); }
-	public void TagForChildDirectedTreatment(bool tag) { childDirected = tag; }
+	public void Init(string bannerUnitId) { }
+	public void SetInterstisialsUnitID(string unitId) { }
+	public void SetGender(GoogleGender gender) { }
+	public void AddKeyword(string keyword) { }
+	public void SetBirthday(int year, AndroidMonth month, int day) { }
+	public void TagForChildDirectedTreatment(bool tag) { }
 
 	public void StartInterstitialAd() { LoadInterstitialAd(); }
 

@@ -1,5 +1,5 @@
 // Stand-in for the billing part of Stan's Android Native plug-in, an app store: it answers unpaid.
-// A purchase is never paid and grants nothing; the inventory has no product and no purchase unless
+// A purchase is never paid and grants nothing; the inventory has no product, and no purchase unless
 // a test's own (internal) call put one there. GPaymnetManagerExample is the plug-in's helper.
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,29 +8,18 @@ public class GoogleProductTemplate {
 
 	public string SKU { get; private set; }
 	public string LocalizedPrice { get; private set; }
-
-	internal GoogleProductTemplate(string sku, string localizedPrice) {
-		SKU = sku;
-		LocalizedPrice = localizedPrice;
-	}
 }
 
 public class AndroidInventory {
 
-	List<GoogleProductTemplate> products = new List<GoogleProductTemplate>();
 	List<string> purchased = new List<string>();
 
 	public bool IsProductPurchased(string sku) {
 		return purchased.Contains(sku);
 	}
 
-	// a copy: the store's list cannot be changed through it
-	public List<GoogleProductTemplate> Products { get { return new List<GoogleProductTemplate>(products); } }
-
-	// Test only.
-	internal void AddProduct(string sku, string localizedPrice) {
-		products.Add(new GoogleProductTemplate(sku, localizedPrice));
-	}
+	// no store answers: no product
+	public List<GoogleProductTemplate> Products { get { return new List<GoogleProductTemplate>(); } }
 
 	// Test only.
 	internal void MarkPurchased(string sku) {

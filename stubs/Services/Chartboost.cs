@@ -15,7 +15,7 @@ namespace ChartboostSDK {
 
 	public class Chartboost : MonoBehaviour {
 
-		public const float VIDEO_SECONDS = 5f;
+		const float VIDEO_SECONDS = 5f;
 		const int VIDEO_REWARD = 1;	// set on Chartboost's site; the game ignores it
 
 		public static event Action<CBLocation, int> didCompleteRewardedVideo;

@@ -1,6 +1,7 @@
 // Stand-in for the local notifications of Stan's Android Native plug-in, a phone's: nothing is
-// posted. Scheduled notifications are kept (tests read Scheduled); the id of the notification the
-// app was opened from is LaunchNotificationId, set by the host as the phone would (-1: none).
+// posted. Scheduled notifications are kept (tests read Scheduled), their icon, sound and vibration not;
+// the id of the notification the app was opened from is LaunchNotificationId, set by the host as the
+// phone would (-1: none).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,8 +9,7 @@ using UnityEngine;
 public class AndroidNotificationBuilder {
 
 	internal int id, seconds;
-	internal string title, message, iconName, soundName;
-	internal bool vibration;
+	internal string title, message;
 
 	public AndroidNotificationBuilder(int id, string title, string message, int seconds) {
 		this.id = id;
@@ -20,9 +20,9 @@ public class AndroidNotificationBuilder {
 
 	public int Id { get { return id; } }
 
-	public void SetIconName(string name) { iconName = name; }
-	public void SetSoundName(string name) { soundName = name; }
-	public void SetVibration(bool vibrate) { vibration = vibrate; }
+	public void SetIconName(string name) { }
+	public void SetSoundName(string name) { }
+	public void SetVibration(bool vibrate) { }
 }
 
 public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManager> {
