@@ -39,11 +39,17 @@ public abstract class GameTest : IDisposable
 	protected static int Int(string key) { return PlayerPrefs.GetInt(key); }
 	protected static T Find<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }
 
+	// From the main menu: the seasons, Spring, and its newest open level played.
+	protected static void PlaySpring()
+	{
+		Do("click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring", "click PlayModes.PlayGame", "wait 1");
+	}
+
 	// Level 1 of Spring started from the main menu; the first hunt opens with the sensitivity hint.
 	protected void Hunt(bool online = true)
 	{
 		Start(online: online);
-		Do("click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring", "click PlayModes.PlayGame", "wait 1");
+		PlaySpring();
 	}
 
 	// Level 1 of Spring won with a score of 50.

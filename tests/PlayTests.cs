@@ -74,7 +74,8 @@ public class PlayTests : GameTest
 	{
 		Start();
 		PlayerPrefs.SetInt("SpringSniper_LevelComp", 11);
-		Do("click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring", "click PlayModes.PlayGame", "wait 1", "click PopUp.PopUpAction");
+		PlaySpring();
+		Do("click PopUp.PopUpAction");
 		Assert.True(Find<GamePlayController>().Levels[9].activeSelf);
 		Do("click GamePlayController.getTarget " + Find<GamePlayController>().total_target, "wait 4");
 		Assert.Equal(11, Int("SpringSniper_LevelComp"));

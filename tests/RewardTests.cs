@@ -46,9 +46,9 @@ public class RewardTests : GameTest
 	public void EachDoublingInOneRunDoublesOnce()
 	{
 		Win();
-		Do("wait 2", "click GameUp.doublerewardBtn", "wait 6", "click GameUp.collectReward", "click ButtonClickActions.actionOfButton play_to_levels",
-			"click LevelSelection.selectSeason spring", "click PlayModes.PlayGame", "wait 1", "click GamePlayController.getTarget 3", "wait 4.5",
-			"click GameUp.doublerewardBtn", "wait 6");
+		Do("wait 2", "click GameUp.doublerewardBtn", "wait 6", "click GameUp.collectReward");
+		PlaySpring();
+		Do("click GamePlayController.getTarget 3", "wait 4.5", "click GameUp.doublerewardBtn", "wait 6");
 		string screen = Screen;
 		Assert.Contains("Canvas/RewardPanel/LevelRewardCash: 300\n", screen);
 		Assert.Contains("Canvas/RewardPanel/LevelRewardGold: 2\n", screen);
@@ -73,9 +73,9 @@ public class RewardTests : GameTest
 	public void AGameLeftFromThePauseMenuLeavesNoScoreForTheNext()
 	{
 		Hunt();
-		Do("click PopUp.PopUpAction", "click GamePlayController.addScoreBonus 40 5", "click GamePlayController.Hud pause", "click PauseMenu.ClickButton main", "wait 1",
-			"click ButtonClickActions.actionOfButton play_to_levels", "click LevelSelection.selectSeason spring", "click PlayModes.PlayGame", "wait 1",
-			"click PlayerDamage.Damage 100", "wait 2");
+		Do("click PopUp.PopUpAction", "click GamePlayController.addScoreBonus 40 5", "click GamePlayController.Hud pause", "click PauseMenu.ClickButton main", "wait 1");
+		PlaySpring();
+		Do("click PlayerDamage.Damage 100", "wait 2");
 		Assert.Contains("Canvas/RewardPanel/ScoreTxt: 0\n", Screen);
 		Do("click GameUp.Continue");
 		Assert.Equal(0, Int("player_score"));
