@@ -126,7 +126,7 @@ public static class Game
 			Engine.Run(() => m.Invoke(target, Array.ConvertAll(ps, p => Convert(given[p.Position], p.ParameterType))));
 			return;
 		}
-		Console.WriteLine(type.Name + " has no " + name + " taking " + (w.Length - 1) + " argument(s)");
+		Console.WriteLine(type.Name + " has no " + name + " taking " + (w.Length < 2 ? 0 : w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Length) + " argument(s)");
 	}
 
 	// A toggle flips, a slider moves, before it sends its method.

@@ -29,6 +29,7 @@ public class AllAds : MonoBehaviour
 	}
 
 	static bool isLoaded = false;
+	bool isRewardedVideoAsked = false;	// the player asked for the video in IncentiveChartboost, not a doubling or the auto cache
 
 	private void Awake()
 	{
@@ -46,6 +47,12 @@ public class AllAds : MonoBehaviour
 		Chartboost.didCompleteRewardedVideo += didCompleteRewardedVideo;
 		Chartboost.didFailToLoadRewardedVideo += didFailedRewardedVideo;
 		Chartboost.didDismissRewardedVideo += didDismissRewardedVideo;
+	}
+	void OnDisable()
+	{
+		Chartboost.didCompleteRewardedVideo -= didCompleteRewardedVideo;
+		Chartboost.didFailToLoadRewardedVideo -= didFailedRewardedVideo;
+		Chartboost.didDismissRewardedVideo -= didDismissRewardedVideo;
 	}
 	public void Start()
 	{
@@ -225,6 +232,8 @@ public class AllAds : MonoBehaviour
 	
 	void didCompleteRewardedVideo(CBLocation location, int reward) {
 		print("didCompleteRewardedVideo");
+		if (!isRewardedVideoAsked) return;
+		isRewardedVideoAsked = false;
 
 		//Here, i am not using PopUp. because we can't have access to Mainscene because everytime popUp is not finding. instead we are using GameController prefab and its popUp....
 
@@ -238,6 +247,8 @@ public class AllAds : MonoBehaviour
 	
 	void didFailedRewardedVideo(CBLocation location, CBImpressionError error) {
 		print("didFailedRewardedVideo");
+		if (!isRewardedVideoAsked) return;
+		isRewardedVideoAsked = false;
 
 		GameController GC = FindObjectOfType<GameController>();
 		
@@ -264,6 +275,7 @@ public class AllAds : MonoBehaviour
 	{
 		if (Chartboost.hasRewardedVideo(CBLocation.Default))
 		{
+			isRewardedVideoAsked = true;
 			Chartboost.showRewardedVideo(CBLocation.Default);
 		} 
 		else {

@@ -155,6 +155,7 @@ public class Animal : MonoBehaviour
 		} 
 		else 
 		{
+		yield return null;
 		StartCoroutine(move ());
 		}
 		

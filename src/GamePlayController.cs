@@ -154,13 +154,14 @@ public class GamePlayController : MonoBehaviour
 		myBonus += bonus;
 		scoreTxt.text = myScore.ToString ();
 		PlayerPrefs.SetInt ("PlayerGameScore", myScore);
-		PlayerPrefs.SetInt ("LevelBonus", myScore);
+		PlayerPrefs.SetInt ("LevelBonus", myBonus);
 	}
 
 	public IEnumerator OnGameOver ()
 	{
 		PlayerPrefs.SetString ("GameStatus", "GameOver");
 		isOver = true;
+		isTimeUp = true;
 		if ((PlayerPrefs.GetString ("GPSeries") == "Daily")) {
 			GameConstants.setDailyMission ("NotDone");
 		}
@@ -172,6 +173,7 @@ public class GamePlayController : MonoBehaviour
 	IEnumerator OnGameUp ()
 	{
 		isOver = true;
+		isTimeUp = true;
 		ControllerObj.SetActive (false);
 		PlayerPrefs.SetString ("GameStatus", "GameUp");
 		isGameStarted = false;

@@ -78,6 +78,7 @@ public class GameUp : MonoBehaviour
 					xpBar.fillAmount = 1.0f;
 					isBoost = false;
 					LvLParticles.Play (true);
+					CollectButtton.SetActive (true);
 					XPReward.text = "LvL " + GameC.currentLvl.ToString ();
 				}
 				if (xpBoost >= targetXp) {
@@ -92,7 +93,7 @@ public class GameUp : MonoBehaviour
 
 	public void   collectReward ()
 	{
-		GameC.UpdateCash (PlayerPrefs.GetInt ("CashReward") * counter + PlayerPrefs.GetInt ("LevelBonus"));
+		GameC.UpdateCash ((PlayerPrefs.GetInt ("CashReward") + PlayerPrefs.GetInt ("LevelBonus")) * counter);
 		GameC.UpdateGold (PlayerPrefs.GetInt ("GoldReward") * counter);
 		GameC.UpdateScore (PlayerPrefs.GetInt ("PlayerGameScore") * counter);
 

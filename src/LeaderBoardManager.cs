@@ -31,7 +31,7 @@ public class LeaderBoardManager : MonoBehaviour {
 
 	}
 	
-	void OnDestroy() {
+	void OnDisable() {
 		GooglePlayConnection.ActionPlayerConnected -= OnPlayerConnected;
 		GooglePlayConnection.ActionPlayerDisconnected -= OnPlayerDisconnected;
 		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;

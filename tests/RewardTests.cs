@@ -10,7 +10,7 @@ public class RewardTests : GameTest
 		Win();
 		string screen = Screen;
 		Assert.Contains("Canvas/RewardPanel/LevelRewardCash: 100\n", screen);
-		Assert.Contains("Canvas/RewardPanel/BonusRewardCash: 50\n", screen);
+		Assert.Contains("Canvas/RewardPanel/BonusRewardCash: 10\n", screen);
 		Assert.Contains("Canvas/RewardPanel/ScoreTxt: 50\n", screen);
 		Assert.False(Find<GameUp>().CollectButtton.activeSelf);
 		Do("wait 2");
@@ -18,7 +18,7 @@ public class RewardTests : GameTest
 		Assert.Contains("Canvas/RewardPanel/XPNeededTxt: 20/100\n", Screen);
 		Assert.True(Find<GameUp>().CollectButtton.activeSelf);
 		Do("click GameUp.collectReward");
-		Assert.Equal(150, Int("total_cash"));
+		Assert.Equal(110, Int("total_cash"));
 		Assert.Equal(1, Int("total_gold"));
 		Assert.Equal(50, Int("player_score"));
 		Assert.DoesNotContain("RewardPanel", Screen);
@@ -36,8 +36,10 @@ public class RewardTests : GameTest
 		string screen = Screen;
 		Assert.Contains("Canvas/RewardPanel/MessageBox/message: congrats! reward has been doubled.", screen);
 		Assert.Contains("Canvas/RewardPanel/LevelRewardCash: 200\n", screen);
+		Assert.Contains("Canvas/RewardPanel/BonusRewardCash: 20\n", screen);
+		Assert.DoesNotContain("Video Reward", screen);
 		Do("click GameUp.collectReward");
-		Assert.Equal(250, Int("total_cash"));
+		Assert.Equal(220, Int("total_cash"));
 		Assert.Equal(2, Int("total_gold"));
 		Assert.Equal(100, Int("player_score"));
 	}
@@ -65,7 +67,7 @@ public class RewardTests : GameTest
 		Assert.Contains("Canvas/RewardPanel/MessageBox/message: failed! reward can't be doubled.", Screen);
 		Assert.Contains("Canvas/RewardPanel/LevelRewardCash: 100\n", Screen);
 		Do("click GameUp.collectReward");
-		Assert.Equal(150, Int("total_cash"));
+		Assert.Equal(110, Int("total_cash"));
 		Assert.Equal(1, Int("total_gold"));
 	}
 
@@ -81,11 +83,11 @@ public class RewardTests : GameTest
 		Assert.Equal(0, Int("player_score"));
 	}
 
-	// A game lost with 30 points, continued from the reward screen.
+	// A game lost with 30 points and a bonus of 10, continued from the reward screen.
 	void LoseAndContinue()
 	{
 		Hunt();
-		Do("click PopUp.PopUpAction", "click GamePlayController.addScoreBonus 30 0", "click PlayerDamage.Damage 100", "wait 2", "click GameUp.Continue");
+		Do("click PopUp.PopUpAction", "click GamePlayController.addScoreBonus 30 10", "click PlayerDamage.Damage 100", "wait 2", "click GameUp.Continue");
 	}
 
 	[Fact]
@@ -94,7 +96,7 @@ public class RewardTests : GameTest
 		Start();
 		PlayerPrefs.SetInt("ReviewCount", 1);
 		LoseAndContinue();
-		Assert.Equal(30, Int("total_cash"));
+		Assert.Equal(10, Int("total_cash"));
 		Assert.Equal(30, Int("player_score"));
 		Assert.DoesNotContain("Do you like the game?", Screen);
 		LoseAndContinue();

@@ -43,6 +43,9 @@ public class StoreTests : GameTest
 		Assert.Equal("MK 11", PlayerPrefs.GetString("Sniper_CurrentGunName"));
 		Do("click GunStore.buyGun");
 		Assert.Contains("MK 11 is already equiped", Screen);
+		Do("click PopUp.PopUpAction", "click GunStore.openGunType Rifle", "click GunStore.openGunType Sniper");
+		Assert.Equal("M 16", PlayerPrefs.GetString("Rifle_CurrentGunName"));
+		Assert.Equal("MK 11", PlayerPrefs.GetString("Sniper_CurrentGunName"));
 	}
 
 	[Fact]
@@ -87,8 +90,8 @@ public class StoreTests : GameTest
 	public void OfflineTheVideosFailAndAreUnavailable()
 	{
 		Start(online: false);
-		Assert.Contains("Canvas/VideoFailure/title: Connection Failure", Screen);
-		Do("click PopUp.PopUpAction", "click AllAds.IncentiveChartboost");
+		Assert.DoesNotContain("Connection Failure", Screen);
+		Do("click AllAds.IncentiveChartboost");
 		Assert.Contains("Canvas/VideoNotAvailable/title: Video Unavailable", Screen);
 		Do("click PopUp.PopUpAction", "click AllAds.showUnityAdRewarded");
 		Assert.Contains("Canvas/VideoFailure/title: Connection Failure", Screen);
