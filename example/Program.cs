@@ -114,10 +114,11 @@ public static class Game
 			Console.WriteLine("Nothing on the screen does " + w[0]);
 			return;
 		}
+		string[] words = w.Length < 2 ? new string[0] : w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
 		{
 			ParameterInfo[] ps = m.GetParameters();
-			string[] given = w.Length < 2 ? new string[0] : ps.Length == 1 ? new[] { w[1] } : w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			string[] given = w.Length < 2 ? new string[0] : ps.Length == 1 ? new[] { w[1] } : words;
 			if (m.Name != name || ps.Length != given.Length)
 				continue;
 			string control;
@@ -126,7 +127,7 @@ public static class Game
 			Engine.Run(() => m.Invoke(target, Array.ConvertAll(ps, p => Convert(given[p.Position], p.ParameterType))));
 			return;
 		}
-		Console.WriteLine(type.Name + " has no " + name + " taking " + (w.Length < 2 ? 0 : w[1].Split(' ', StringSplitOptions.RemoveEmptyEntries).Length) + " argument(s)");
+		Console.WriteLine(type.Name + " has no " + name + " taking " + words.Length + " argument(s)");
 	}
 
 	// A toggle flips, a slider moves, before it sends its method.
