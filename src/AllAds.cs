@@ -19,7 +19,7 @@ public class AllAds : MonoBehaviour
 		get{
 			if (_instance == null)
 			{
-				_instance =  _instance=(AllAds) FindObjectOfType(typeof(AllAds));
+				_instance = FindObjectOfType<AllAds>();
 			}
 			return _instance;
 		}
@@ -187,7 +187,7 @@ public class AllAds : MonoBehaviour
 				{
 					GameController GC = FindObjectOfType<GameController>();
 					GameObject p = GC.popup;
-					GameObject popUp = Instantiate(p) as GameObject;
+					GameObject popUp = Instantiate(p);
 					popUp.GetComponent<PopUp>().setPopUp("Video Reward","You have been rewarded with 100 Cash.","CONTINUE","addreward");
 					popUp.name = "VideoCompleted";
 					popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -197,7 +197,7 @@ public class AllAds : MonoBehaviour
 					GameController GC = FindObjectOfType<GameController>();
 									
 					GameObject p = GC.popup;
-					GameObject popUp = Instantiate(p) as GameObject;
+					GameObject popUp = Instantiate(p);
 					popUp.GetComponent<PopUp>().setPopUp("Video Skipped","You have skipped the video.","CONTINUE","ok");
 					popUp.name = "VideoSkipped";
 					popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -207,7 +207,7 @@ public class AllAds : MonoBehaviour
 					GameController GC = FindObjectOfType<GameController>();
 					
 					GameObject p = GC.popup;
-					GameObject popUp = Instantiate(p) as GameObject;
+					GameObject popUp = Instantiate(p);
 					popUp.GetComponent<PopUp>().setPopUp("Connection Failure","Check your internet connection!","CONTINUE","ok");
 					popUp.name = "VideoFailure";
 					popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -239,7 +239,7 @@ public class AllAds : MonoBehaviour
 
 		GameController GC = FindObjectOfType<GameController>();
 		GameObject p = GC.popup;
-		GameObject popUp = Instantiate(p) as GameObject;
+		GameObject popUp = Instantiate(p);
 		popUp.GetComponent<PopUp>().setPopUp("Video Reward","You have been rewarded with 100 Cash.","CONTINUE","addreward");
 		popUp.name = "VideoCompleted";
 		popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -253,7 +253,7 @@ public class AllAds : MonoBehaviour
 		GameController GC = FindObjectOfType<GameController>();
 		
 		GameObject p = GC.popup;
-		GameObject popUp = Instantiate(p) as GameObject;
+		GameObject popUp = Instantiate(p);
 		popUp.GetComponent<PopUp>().setPopUp("Connection Failure","Check your internet connection!","CONTINUE","ok");
 		popUp.name = "VideoFailure";
 		popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -266,7 +266,7 @@ public class AllAds : MonoBehaviour
 		GameController GC = FindObjectOfType<GameController>();
 		
 		GameObject p = GC.popup;
-		GameObject popUp = Instantiate(p) as GameObject;
+		GameObject popUp = Instantiate(p);
 		popUp.GetComponent<PopUp>().setPopUp("Video Skipped","You have skipped the video.","CONTINUE","ok");
 		popUp.name = "VideoSkipped";
 		popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -282,7 +282,7 @@ public class AllAds : MonoBehaviour
 
 			GameController GC = FindObjectOfType<GameController>();
 			GameObject p = GC.popup;
-			GameObject popUp = Instantiate(p) as GameObject;
+			GameObject popUp = Instantiate(p);
 			popUp.GetComponent<PopUp>().setPopUp("Video Unavailable","Check your internet connection or Try again later.","OK","ok");
 			popUp.name = "VideoNotAvailable";
 			popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);

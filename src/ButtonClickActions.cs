@@ -178,7 +178,7 @@ public class ButtonClickActions : MonoBehaviour {
 		{
 			click();
 
-			GameObject v = Instantiate(GC.popup) as GameObject;//PopUp
+			GameObject v = Instantiate(GC.popup);//PopUp
 			v.name = "WatchVideo";
 			v.GetComponent<PopUp>().setPopUp("Watch Video!","Watch Video and get reward of 100 Cash","Watch Now","RewardedVideo");
 			v.gameObject.transform.SetParent(GC.gameObject.transform, false);

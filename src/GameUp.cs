@@ -70,7 +70,7 @@ public class GameUp : MonoBehaviour
 			timer += Time.deltaTime;
 			if (timer >= 0.5f) {
 				xpBoost++;
-				xpBar.fillAmount = (float)xpBoost * 1 / GameC.nextTargetXp;
+				xpBar.fillAmount = (float)xpBoost / GameC.nextTargetXp;
 				XPReward.text = "LvL " + GameC.currentLvl.ToString ();
 
 				XPNeededTxt.text = xpBoost.ToString () + "/" + GameC.nextTargetXp.ToString ();

@@ -174,7 +174,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromCash(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject P1 = Instantiate(GC.popup) as GameObject;
+                        GameObject P1 = Instantiate(GC.popup);
                         P1.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         P1.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -183,7 +183,7 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject P2 = Instantiate(GC.popup) as GameObject;
+                        GameObject P2 = Instantiate(GC.popup);
                         P2.name = "NotEnoughCash";
                         P2.GetComponent<PopUp>().setPopUp("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
                         P2.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -194,7 +194,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromGold(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject P1 = Instantiate(GC.popup) as GameObject;
+                        GameObject P1 = Instantiate(GC.popup);
                         P1.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         P1.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -203,7 +203,7 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject P2 = Instantiate(GC.popup) as GameObject;
+                        GameObject P2 = Instantiate(GC.popup);
                         P2.name = "NotEnoughGold";
                         P2.GetComponent<PopUp>().setPopUp("Insufficient Gold", "Get contracts and earn more cash", "OK", "ok");
                         P2.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -215,7 +215,7 @@ public class GunStore : MonoBehaviour
             {
                 if (PlayerPrefs.GetString("Sniper_CurrentGunName") == CurrentGunName.text)
                 {
-                    GameObject P1 = Instantiate(GC.popup) as GameObject;
+                    GameObject P1 = Instantiate(GC.popup);
                     P1.name = "equiped";
                     P1.GetComponent<PopUp>().setPopUp("Already Equiped", CurrentGunName.text + " is already equiped", "OK", "ok");
                     P1.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -237,7 +237,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromCash(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject P2 = Instantiate(GC.popup) as GameObject;
+                        GameObject P2 = Instantiate(GC.popup);
                         P2.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         P2.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -246,7 +246,7 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject P3 = Instantiate(GC.popup) as GameObject;
+                        GameObject P3 = Instantiate(GC.popup);
                         P3.name = "NotEnoughCash";
                         P3.GetComponent<PopUp>().setPopUp("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
                         P3.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -257,7 +257,7 @@ public class GunStore : MonoBehaviour
                 {
                     if (GC.buyFromGold(int.Parse(CurrentGunPrice.text)))
                     {
-                        GameObject P1 = Instantiate(GC.popup) as GameObject;
+                        GameObject P1 = Instantiate(GC.popup);
                         P1.GetComponent<PopUp>().setPopUp("Congratulations!", "You have successfully purchased\n" + CurrentGunName.text, "OK", "ok");
                         P1.transform.SetParent(GC.gameObject.transform, false);
                         PlayerPrefs.SetString(CurrentGunName.text + "_status", "purchased");
@@ -266,7 +266,7 @@ public class GunStore : MonoBehaviour
                     }
                     else
                     {
-                        GameObject P2 = Instantiate(GC.popup) as GameObject;
+                        GameObject P2 = Instantiate(GC.popup);
                         P2.name = "NotEnoughGold";
                         P2.GetComponent<PopUp>().setPopUp("Insufficient Gold", "Get contracts and earn more cash", "OK", "ok");
                         P2.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -278,7 +278,7 @@ public class GunStore : MonoBehaviour
             {
                 if (PlayerPrefs.GetString("Rifle_CurrentGunName") == CurrentGunName.text)
                 {
-                    GameObject P1 = Instantiate(GC.popup) as GameObject;
+                    GameObject P1 = Instantiate(GC.popup);
                     P1.name = "NotEnoughGold";
                     P1.GetComponent<PopUp>().setPopUp("Already Equiped", CurrentGunName.text + " is already equiped", "OK", "ok");
                     P1.gameObject.transform.SetParent(GC.gameObject.transform, false);

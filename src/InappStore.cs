@@ -54,7 +54,7 @@ public class InappStore : MonoBehaviour
 
     public void Start()
     {
-        GC = FindObjectOfType<GameController>().GetComponent<GameController>();
+        GC = FindObjectOfType<GameController>();
         Invoke("GetDataForItems", 3f);
         showPack("CashPacks");
     }
@@ -158,18 +158,18 @@ public class InappStore : MonoBehaviour
                         XmlNode cash_packs = item2.ChildNodes.Item(k);
                         if (cash_packs.Name == "id")
                         {
-                            cash[j]._id = cash_packs.InnerText.ToString();
+                            cash[j]._id = cash_packs.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (cash[j]._id == googlePlayKey.SKU)
                                 {
-                                    CashUI[j].UI_price.text = googlePlayKey.LocalizedPrice.ToString();
+                                    CashUI[j].UI_price.text = googlePlayKey.LocalizedPrice;
                                 }
                             }
                         }
                         else if (cash_packs.Name == "value")
                         {
-                            cash[j]._value = cash_packs.InnerText.ToString();
+                            cash[j]._value = cash_packs.InnerText;
                             CashUI[j].UI_value.text = cash[j]._value;
                         }
                     }
@@ -190,18 +190,18 @@ public class InappStore : MonoBehaviour
                         XmlNode gold_packs = item2.ChildNodes.Item(k);
                         if (gold_packs.Name == "id")
                         {
-                            gold[j]._id = gold_packs.InnerText.ToString();
+                            gold[j]._id = gold_packs.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (gold[j]._id == googlePlayKey.SKU)
                                 {
-                                    GoldUI[j].UI_price.text = googlePlayKey.LocalizedPrice.ToString();
+                                    GoldUI[j].UI_price.text = googlePlayKey.LocalizedPrice;
                                 }
                             }
                         }
                         else if (gold_packs.Name == "value")
                         {
-                            gold[j]._value = gold_packs.InnerText.ToString();
+                            gold[j]._value = gold_packs.InnerText;
                             GoldUI[j].UI_value.text = gold[j]._value;
                         }
                     }
@@ -222,18 +222,18 @@ public class InappStore : MonoBehaviour
                         XmlNode offer_packs = item2.ChildNodes.Item(k);
                         if (offer_packs.Name == "id")
                         {
-                            offer[j]._id = offer_packs.InnerText.ToString();
+                            offer[j]._id = offer_packs.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (offer[j]._id == googlePlayKey.SKU)
                                 {
-                                    OfferUI[j].UI_price.text = googlePlayKey.LocalizedPrice.ToString();
+                                    OfferUI[j].UI_price.text = googlePlayKey.LocalizedPrice;
                                 }
                             }
                         }
                         else if (offer_packs.Name == "value")
                         {
-                            offer[j]._value = offer_packs.InnerText.ToString();
+                            offer[j]._value = offer_packs.InnerText;
                             OfferUI[j].UI_value.text = offer[j]._value;
                         }
                     }
@@ -254,18 +254,18 @@ public class InappStore : MonoBehaviour
                         XmlNode featured_packs = item2.ChildNodes.Item(k);
                         if (featured_packs.Name == "id")
                         {
-                            featured[j]._id = featured_packs.InnerText.ToString();
+                            featured[j]._id = featured_packs.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (featured[j]._id == googlePlayKey.SKU)
                                 {
-                                    FeaturedUI[j].UI_price.text = googlePlayKey.LocalizedPrice.ToString();
+                                    FeaturedUI[j].UI_price.text = googlePlayKey.LocalizedPrice;
                                 }
                             }
                         }
                         else if (featured_packs.Name == "value")
                         {
-                            featured[j]._value = featured_packs.InnerText.ToString();
+                            featured[j]._value = featured_packs.InnerText;
                             FeaturedUI[j].UI_value.text = featured[j]._value;
                         }
                     }

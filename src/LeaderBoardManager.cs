@@ -82,7 +82,7 @@ public class LeaderBoardManager : MonoBehaviour {
 		}
 		else {
 			Debug.Log("C0nnection failed with code: " + result.code.ToString());
-			GameObject popup=Instantiate(GC.popup) as GameObject;
+			GameObject popup=Instantiate(GC.popup);
 			popup.GetComponent<PopUp>().setPopUp("Login Failed","Internet Connection Failed to Login","OK","ok");
 			popup.transform.SetParent(GC.gameObject.transform,false);
 			

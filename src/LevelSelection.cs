@@ -135,7 +135,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetString(name).Equals("locked"))
 			{
-				GameObject popup=Instantiate(GC.popup) as GameObject;
+				GameObject popup=Instantiate(GC.popup);
 				popup.GetComponent<PopUp>().setPopUp("Season Locked","Do you want to purchase using 200 Gold?","PURCHASE","purchaseSeasonSpring");
 				
 				popup.gameObject.transform.SetParent(GC.gameObject.transform,false);
@@ -152,7 +152,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetString(name).Equals("locked"))
 			{
-				GameObject popup=Instantiate(GC.popup) as GameObject;
+				GameObject popup=Instantiate(GC.popup);
 				popup.GetComponent<PopUp>().setPopUp("Season Locked","Do you want to purchase using 200 Gold?","PURCHASE","purchaseSeasonSnow");
 				
 				popup.gameObject.transform.SetParent(GC.gameObject.transform,false);
@@ -171,7 +171,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 			if(PlayerPrefs.GetString(name).Equals("locked"))
 			{
-				GameObject popup=Instantiate(GC.popup) as GameObject;
+				GameObject popup=Instantiate(GC.popup);
 				popup.GetComponent<PopUp>().setPopUp("Season Locked","Do you want to purchase using 200 Gold?","PURCHASE","purchaseSeasonAutumn");
 				
 				popup.gameObject.transform.SetParent(GC.gameObject.transform,false);

@@ -41,7 +41,7 @@ public class NotificationManager : MonoBehaviour {
 	void OnNotificationIdLoaded (int notificationid ) {
 		if(notificationid >0 && notificationid<8)
 		{
-			GameObject popup=Instantiate(FindObjectOfType<GameController>().popup) as GameObject;
+			GameObject popup=Instantiate(FindObjectOfType<GameController>().popup);
 			popup.name="DailyBonus";
 			popup.gameObject.transform.SetParent(FindObjectOfType<GameController>().gameObject.transform,false);
 			popup.GetComponent<PopUp>().setPopUp("Daily Bonus","You got a daily bonus of "+ (notificationid*200).ToString() + " Cash.\nCome back tomorrow for more...","COLLECT REWARD","addcash"+(notificationid*200).ToString());
@@ -76,7 +76,7 @@ public class NotificationManager : MonoBehaviour {
 				FindObjectOfType<GameController>().UpdateEnergy(0);
 				
 				
-				GameObject popup=Instantiate(FindObjectOfType<GameController>().popup) as GameObject;
+				GameObject popup=Instantiate(FindObjectOfType<GameController>().popup);
 				popup.gameObject.transform.SetParent(FindObjectOfType<GameController>().gameObject.transform,false);
 				popup.GetComponent<PopUp>().setPopUp("Energy FULL","You are now fully reloaded! Go and get the new mission.","OK","ok");
 
@@ -98,7 +98,7 @@ public class NotificationManager : MonoBehaviour {
 		PlayerPrefs.SetInt("curr_energy",10);
 		FindObjectOfType<GameController>().UpdateEnergy(0);
 		
-		GameObject popup=Instantiate(FindObjectOfType<GameController>().popup) as GameObject;
+		GameObject popup=Instantiate(FindObjectOfType<GameController>().popup);
 		popup.gameObject.transform.SetParent(FindObjectOfType<GameController>().gameObject.transform,false);
 		popup.GetComponent<PopUp>().setPopUp("Energy FULL","You are now fully reloaded! Go and get the new mission.","OK","ok");
 	}

@@ -40,12 +40,12 @@ public Slider SensitivitySlider;
 		else if(name.Equals("replay"))
 		{
 			Time.timeScale=1f;
-			FindObjectOfType<GamePlayController>().GetComponent<GamePlayController>().pauseButtonsAction("replay");
+			FindObjectOfType<GamePlayController>().pauseButtonsAction("replay");
 		}
 		else if(name.Equals("main"))
 		{
 			Time.timeScale=1f;
-			FindObjectOfType<GamePlayController>().GetComponent<GamePlayController>().pauseButtonsAction("main");
+			FindObjectOfType<GamePlayController>().pauseButtonsAction("main");
 		}
 
 	Destroy(this.gameObject);

@@ -48,7 +48,7 @@ public class PlayModes : MonoBehaviour
     public GameController GC;
     public void SoundsPlay()
     {
-        if ((PlayerPrefs.GetString("Sounds") as string).Equals("True"))
+        if (PlayerPrefs.GetString("Sounds").Equals("True"))
         {
             GetComponent<AudioSource>().PlayOneShot(click);
         }
@@ -72,8 +72,8 @@ public class PlayModes : MonoBehaviour
     // Use this for initialization
     public void Start()
     {
-        GS =   FindObjectOfType<GunStore>().GetComponent<GunStore>();
-        GC = FindObjectOfType<GameController>().GetComponent<GameController>();
+        GS =   FindObjectOfType<GunStore>();
+        GC = FindObjectOfType<GameController>();
         TextAsset textAsset = (TextAsset)Resources.Load("CustomData/RifleSeries");
         readingDataRifle(textAsset.text);
 
@@ -182,15 +182,15 @@ public class PlayModes : MonoBehaviour
                     if (CH.Name == "number")
                         GameSeries[0].level_number[i] = int.Parse(CH.InnerText);
                     if (CH.Name == "objective")
-                        GameSeries[0].level_objectives[i] = CH.InnerText.ToString();
+                        GameSeries[0].level_objectives[i] = CH.InnerText;
                     if (CH.Name == "reward_cash")
                         GameSeries[0].level_reward_cash[i] = int.Parse(CH.InnerText);
                     if (CH.Name == "reward_gold")
                         GameSeries[0].level_reward_gold[i] = int.Parse(CH.InnerText);
                     if (CH.Name == "gun")
-                        GameSeries[0].level_gun_type[i] = CH.InnerText.ToString();
+                        GameSeries[0].level_gun_type[i] = CH.InnerText;
                     if (CH.Name == "weather")
-                        GameSeries[0].weatherName = CH.InnerText.ToString();
+                        GameSeries[0].weatherName = CH.InnerText;
                     if (CH.Name == "xp")
                         GameSeries[0].xp[i] = int.Parse(CH.InnerText);
                 }
@@ -199,7 +199,7 @@ public class PlayModes : MonoBehaviour
     }
     public void BtnAction()
     {
-        if ((PlayerPrefs.GetString("Sounds") as string).Equals("True"))
+        if (PlayerPrefs.GetString("Sounds").Equals("True"))
         {
             GetComponent<AudioSource>().PlayOneShot(click);
         }
@@ -207,16 +207,16 @@ public class PlayModes : MonoBehaviour
 
     public void PlayGame()
     {
-        if ((PlayerPrefs.GetString("Sounds") as string).Equals("True"))
+        if (PlayerPrefs.GetString("Sounds").Equals("True"))
         {
             GetComponent<AudioSource>().PlayOneShot(click);
         }
-        AllAds al = FindObjectOfType<AllAds>().GetComponent<AllAds>();
+        AllAds al = FindObjectOfType<AllAds>();
         al.hideBanner();
         if (PlayerPrefs.GetInt("curr_energy") <= 0)
         {
-            GC = FindObjectOfType<GameController>().GetComponent<GameController>();
-            GameObject popup = (GameObject)Instantiate(GC.popup);
+            GC = FindObjectOfType<GameController>();
+            GameObject popup = Instantiate(GC.popup);
             popup.GetComponent<PopUp>().setPopUp("Low Energy", "Do you want to Fill energy? or wait for 15 minutes!", "PURCHASE", "energyLowForPlay");
             popup.gameObject.transform.SetParent(GC.gameObject.transform, false);
         }
@@ -239,7 +239,7 @@ public class PlayModes : MonoBehaviour
 
             }
             GC.UpdateEnergy(1);
-            GameObject obj = (GameObject)Instantiate(LoadingObj);
+            GameObject obj = Instantiate(LoadingObj);
             obj.GetComponent<Loading>().levelName("GamePlay");
             obj.gameObject.transform.SetParent(GC.gameObject.transform, false);
             PlayerPrefs.SetFloat("Timer", PlayerPrefs.GetFloat("Timer")  + Time.timeSinceLevelLoad);
@@ -252,7 +252,7 @@ public class PlayModes : MonoBehaviour
         GameSeries[0].panel_currentLevelText.text = GameSeries[0].level_number[PlayerPrefs.GetInt("CurrentRifleLevel", 1) - 1].ToString() + "/" + GameSeries[0].level_number.Length.ToString();
         GameSeries[0].currentLevel_info.text = GameSeries[0].level_number[PlayerPrefs.GetInt("CurrentRifleLevel", 1) - 1].ToString() + "/" + GameSeries[0].level_number.Length.ToString();
 
-        GameSeries[0].panel_currentObjText.text = GameSeries[0].level_objectives[PlayerPrefs.GetInt("CurrentRifleLevel", 1) - 1].ToString();
+        GameSeries[0].panel_currentObjText.text = GameSeries[0].level_objectives[PlayerPrefs.GetInt("CurrentRifleLevel", 1) - 1];
         GameSeries[0].panel_currentCashRewardText.text = GameSeries[0].level_reward_cash[PlayerPrefs.GetInt("CurrentRifleLevel", 1) - 1].ToString();
         GameSeries[0].panel_currentGoldRewardText.text = GameSeries[0].level_reward_gold[PlayerPrefs.GetInt("CurrentRifleLevel", 1) - 1].ToString();
 
@@ -322,15 +322,15 @@ public class PlayModes : MonoBehaviour
                     if (CH.Name == "number")
                         GameSeries[1].level_number[i] = int.Parse(CH.InnerText);
                     if (CH.Name == "objective")
-                        GameSeries[1].level_objectives[i] = CH.InnerText.ToString();
+                        GameSeries[1].level_objectives[i] = CH.InnerText;
                     if (CH.Name == "reward_cash")
                         GameSeries[1].level_reward_cash[i] = int.Parse(CH.InnerText);
                     if (CH.Name == "reward_gold")
                         GameSeries[1].level_reward_gold[i] = int.Parse(CH.InnerText);
                     if (CH.Name == "gun")
-                        GameSeries[1].level_gun_type[i] = CH.InnerText.ToString();
+                        GameSeries[1].level_gun_type[i] = CH.InnerText;
                     if (CH.Name == "weather")
-                        GameSeries[1].weatherName = CH.InnerText.ToString();
+                        GameSeries[1].weatherName = CH.InnerText;
                     if (CH.Name == "xp")
                         GameSeries[1].xp[i] = int.Parse(CH.InnerText);
 
@@ -344,7 +344,7 @@ public class PlayModes : MonoBehaviour
         GameSeries[1].panel_title_series.text = "Assault Series";
         GameSeries[1].panel_currentLevelText.text = GameSeries[1].level_number[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1].ToString() + "/" + GameSeries[1].level_number.Length.ToString();
         GameSeries[1].currentLevel_info.text = GameSeries[1].level_number[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1].ToString() + "/" + GameSeries[1].level_number.Length.ToString();
-        GameSeries[1].panel_currentObjText.text = GameSeries[1].level_objectives[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1].ToString();
+        GameSeries[1].panel_currentObjText.text = GameSeries[1].level_objectives[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1];
         GameSeries[1].panel_currentCashRewardText.text = GameSeries[1].level_reward_cash[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1].ToString();
         GameSeries[1].panel_currentGoldRewardText.text = GameSeries[1].level_reward_gold[PlayerPrefs.GetInt("CurrentShotgunLevel") - 1].ToString();
 

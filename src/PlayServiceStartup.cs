@@ -7,7 +7,7 @@ public class PlayServiceStartup : MonoBehaviour {
     {
         if (Application.internetReachability!= NetworkReachability.NotReachable)
         {
-            if (PlayerPrefs.HasKey("PlayerGPS") && (PlayerPrefs.GetString("PlayerGPS") as string).Contains("@"))
+            if (PlayerPrefs.HasKey("PlayerGPS") && PlayerPrefs.GetString("PlayerGPS").Contains("@"))
             {
 
                 GooglePlayConnection.Instance.Connect(PlayerPrefs.GetString("PlayerGPS"));

@@ -13,7 +13,7 @@ public class PlayerDamage : MonoBehaviour
     void Start ()
     {
         GC = FindObjectOfType<GamePlayController>();
-        HealthBar.fillAmount = PlayerHealth * 1F / 100F;
+        HealthBar.fillAmount = PlayerHealth / 100F;
     }
 
     bool getAttack;
@@ -26,7 +26,7 @@ public class PlayerDamage : MonoBehaviour
             getAttack = true;
             StartCoroutine(_delay());
         }
-        HealthBar.fillAmount = PlayerHealth * 1F / 100F;
+        HealthBar.fillAmount = PlayerHealth / 100F;
         if (PlayerHealth < 1)
         {
             HealthBar.fillAmount = 0;

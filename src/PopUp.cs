@@ -13,7 +13,7 @@ public class PopUp : MonoBehaviour
 
     void Sound(AudioClip aud)
     {
-        if ((PlayerPrefs.GetString ("Sounds") as string).Equals("True"))
+        if (PlayerPrefs.GetString ("Sounds").Equals("True"))
         {
             GetComponent<AudioSource>().PlayOneShot(aud);
         }
@@ -88,25 +88,25 @@ public class PopUp : MonoBehaviour
         }
         else if(action.Equals("nogold"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().OpenMenu("GameStore");
-            FindObjectOfType<InappStore>().GetComponent<InappStore>().showPack("GoldPacks");
+            FindObjectOfType<GameController>().OpenMenu("GameStore");
+            FindObjectOfType<InappStore>().showPack("GoldPacks");
             closePopUp();
         }
         else if (action.Equals("addreward"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(100);
+            FindObjectOfType<GameController>().UpdateCash(100);
             closePopUp();
         }
         else if (action.Equals("nocash"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().OpenMenu("GameStore");
-            FindObjectOfType<InappStore>().GetComponent<InappStore>().showPack("CashPacks");
+            FindObjectOfType<GameController>().OpenMenu("GameStore");
+            FindObjectOfType<InappStore>().showPack("CashPacks");
             closePopUp();
         }else if (action.Equals("purchaseSeasonAutumn"))
         {
             if (PlayerPrefs.GetInt("total_gold") >= 200)
             {
-                FindObjectOfType<GameController>().GetComponent<GameController>().UpdateGold(-200);
+                FindObjectOfType<GameController>().UpdateGold(-200);
 
                 PlayerPrefs.SetString("autumn", "unlocked");
                 closePopUp();
@@ -140,43 +140,43 @@ public class PopUp : MonoBehaviour
             }
         }else if (action.Equals("addcash200"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(200);
+            FindObjectOfType<GameController>().UpdateCash(200);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash400"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(400);
+            FindObjectOfType<GameController>().UpdateCash(400);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash600"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(600);
+            FindObjectOfType<GameController>().UpdateCash(600);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash800"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(800);
+            FindObjectOfType<GameController>().UpdateCash(800);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash1000"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(1000);
+            FindObjectOfType<GameController>().UpdateCash(1000);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash1200"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(1200);
+            FindObjectOfType<GameController>().UpdateCash(1200);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
         else if (action.Equals("addcash1400"))
         {
-            FindObjectOfType<GameController>().GetComponent<GameController>().UpdateCash(1400);
+            FindObjectOfType<GameController>().UpdateCash(1400);
             PlayerPrefs.SetString("Login", "NotDone");
             closePopUp();
         }
