@@ -186,8 +186,7 @@ public class AllAds : MonoBehaviour
 				if(result.ToString()=="Finished")
 				{
 					GameController GC = FindObjectOfType<GameController>();
-					GameObject p = GC.popup;
-					GameObject popUp = Instantiate(p);
+					GameObject popUp = Instantiate(GC.popup);
 					popUp.GetComponent<PopUp>().setPopUp("Video Reward","You have been rewarded with 100 Cash.","CONTINUE","addreward");
 					popUp.name = "VideoCompleted";
 					popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -196,8 +195,7 @@ public class AllAds : MonoBehaviour
 				{
 					GameController GC = FindObjectOfType<GameController>();
 									
-					GameObject p = GC.popup;
-					GameObject popUp = Instantiate(p);
+					GameObject popUp = Instantiate(GC.popup);
 					popUp.GetComponent<PopUp>().setPopUp("Video Skipped","You have skipped the video.","CONTINUE","ok");
 					popUp.name = "VideoSkipped";
 					popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -206,8 +204,7 @@ public class AllAds : MonoBehaviour
 				{
 					GameController GC = FindObjectOfType<GameController>();
 					
-					GameObject p = GC.popup;
-					GameObject popUp = Instantiate(p);
+					GameObject popUp = Instantiate(GC.popup);
 					popUp.GetComponent<PopUp>().setPopUp("Connection Failure","Check your internet connection!","CONTINUE","ok");
 					popUp.name = "VideoFailure";
 					popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -238,8 +235,7 @@ public class AllAds : MonoBehaviour
 		//Here, i am not using PopUp. because we can't have access to Mainscene because everytime popUp is not finding. instead we are using GameController prefab and its popUp....
 
 		GameController GC = FindObjectOfType<GameController>();
-		GameObject p = GC.popup;
-		GameObject popUp = Instantiate(p);
+		GameObject popUp = Instantiate(GC.popup);
 		popUp.GetComponent<PopUp>().setPopUp("Video Reward","You have been rewarded with 100 Cash.","CONTINUE","addreward");
 		popUp.name = "VideoCompleted";
 		popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -252,8 +248,7 @@ public class AllAds : MonoBehaviour
 
 		GameController GC = FindObjectOfType<GameController>();
 		
-		GameObject p = GC.popup;
-		GameObject popUp = Instantiate(p);
+		GameObject popUp = Instantiate(GC.popup);
 		popUp.GetComponent<PopUp>().setPopUp("Connection Failure","Check your internet connection!","CONTINUE","ok");
 		popUp.name = "VideoFailure";
 		popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -265,8 +260,7 @@ public class AllAds : MonoBehaviour
 
 		GameController GC = FindObjectOfType<GameController>();
 		
-		GameObject p = GC.popup;
-		GameObject popUp = Instantiate(p);
+		GameObject popUp = Instantiate(GC.popup);
 		popUp.GetComponent<PopUp>().setPopUp("Video Skipped","You have skipped the video.","CONTINUE","ok");
 		popUp.name = "VideoSkipped";
 		popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
@@ -281,8 +275,7 @@ public class AllAds : MonoBehaviour
 		else {
 
 			GameController GC = FindObjectOfType<GameController>();
-			GameObject p = GC.popup;
-			GameObject popUp = Instantiate(p);
+			GameObject popUp = Instantiate(GC.popup);
 			popUp.GetComponent<PopUp>().setPopUp("Video Unavailable","Check your internet connection or Try again later.","OK","ok");
 			popUp.name = "VideoNotAvailable";
 			popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);

@@ -139,8 +139,7 @@ public class InappStore : MonoBehaviour
         doc.XmlResolver = null;
         doc.LoadXml(file);
         XmlNode allChild = doc.LastChild.LastChild;
-        int item = allChild.ChildNodes.Count;
-        total_packs = item;
+        total_packs = allChild.ChildNodes.Count;
         for (int i = 0; i < total_packs; i++)
         {
             XmlNode pack = allChild.ChildNodes.Item(i);

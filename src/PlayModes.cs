@@ -177,23 +177,20 @@ public class PlayModes : MonoBehaviour
 
                 XmlNode CH = Item.ChildNodes.Item(x);
 
-                if (CH.Name == Item.ChildNodes.Item(x).Name)
-                {
-                    if (CH.Name == "number")
-                        GameSeries[0].level_number[i] = int.Parse(CH.InnerText);
-                    if (CH.Name == "objective")
-                        GameSeries[0].level_objectives[i] = CH.InnerText;
-                    if (CH.Name == "reward_cash")
-                        GameSeries[0].level_reward_cash[i] = int.Parse(CH.InnerText);
-                    if (CH.Name == "reward_gold")
-                        GameSeries[0].level_reward_gold[i] = int.Parse(CH.InnerText);
-                    if (CH.Name == "gun")
-                        GameSeries[0].level_gun_type[i] = CH.InnerText;
-                    if (CH.Name == "weather")
-                        GameSeries[0].weatherName = CH.InnerText;
-                    if (CH.Name == "xp")
-                        GameSeries[0].xp[i] = int.Parse(CH.InnerText);
-                }
+                if (CH.Name == "number")
+                    GameSeries[0].level_number[i] = int.Parse(CH.InnerText);
+                if (CH.Name == "objective")
+                    GameSeries[0].level_objectives[i] = CH.InnerText;
+                if (CH.Name == "reward_cash")
+                    GameSeries[0].level_reward_cash[i] = int.Parse(CH.InnerText);
+                if (CH.Name == "reward_gold")
+                    GameSeries[0].level_reward_gold[i] = int.Parse(CH.InnerText);
+                if (CH.Name == "gun")
+                    GameSeries[0].level_gun_type[i] = CH.InnerText;
+                if (CH.Name == "weather")
+                    GameSeries[0].weatherName = CH.InnerText;
+                if (CH.Name == "xp")
+                    GameSeries[0].xp[i] = int.Parse(CH.InnerText);
             }
         }
     }
@@ -317,24 +314,20 @@ public class PlayModes : MonoBehaviour
 
                 XmlNode CH = Item.ChildNodes.Item(x);
 
-                if (CH.Name == Item.ChildNodes.Item(x).Name)
-                {
-                    if (CH.Name == "number")
-                        GameSeries[1].level_number[i] = int.Parse(CH.InnerText);
-                    if (CH.Name == "objective")
-                        GameSeries[1].level_objectives[i] = CH.InnerText;
-                    if (CH.Name == "reward_cash")
-                        GameSeries[1].level_reward_cash[i] = int.Parse(CH.InnerText);
-                    if (CH.Name == "reward_gold")
-                        GameSeries[1].level_reward_gold[i] = int.Parse(CH.InnerText);
-                    if (CH.Name == "gun")
-                        GameSeries[1].level_gun_type[i] = CH.InnerText;
-                    if (CH.Name == "weather")
-                        GameSeries[1].weatherName = CH.InnerText;
-                    if (CH.Name == "xp")
-                        GameSeries[1].xp[i] = int.Parse(CH.InnerText);
-
-                }
+                if (CH.Name == "number")
+                    GameSeries[1].level_number[i] = int.Parse(CH.InnerText);
+                if (CH.Name == "objective")
+                    GameSeries[1].level_objectives[i] = CH.InnerText;
+                if (CH.Name == "reward_cash")
+                    GameSeries[1].level_reward_cash[i] = int.Parse(CH.InnerText);
+                if (CH.Name == "reward_gold")
+                    GameSeries[1].level_reward_gold[i] = int.Parse(CH.InnerText);
+                if (CH.Name == "gun")
+                    GameSeries[1].level_gun_type[i] = CH.InnerText;
+                if (CH.Name == "weather")
+                    GameSeries[1].weatherName = CH.InnerText;
+                if (CH.Name == "xp")
+                    GameSeries[1].xp[i] = int.Parse(CH.InnerText);
             }
         }
     }

@@ -53,13 +53,10 @@ public class PlayerLevels : MonoBehaviour
 
                     XmlNode CH = Item.ChildNodes.Item(x);
 
-                    if (CH.Name == Item.ChildNodes.Item(x).Name)
-                    {
-                        if (CH.Name == "xp_need")
-                            xpNeeded = int.Parse(CH.InnerText);
-                        else if (CH.Name == "player_level")
-                            levelNo = int.Parse(CH.InnerText);
-                    }
+                    if (CH.Name == "xp_need")
+                        xpNeeded = int.Parse(CH.InnerText);
+                    else if (CH.Name == "player_level")
+                        levelNo = int.Parse(CH.InnerText);
                 }
             }
 
