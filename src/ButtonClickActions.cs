@@ -178,10 +178,10 @@ public class ButtonClickActions : MonoBehaviour {
 		{
 			click();
 
-			GameObject v = Instantiate(GC.popup);//PopUp
-			v.name = "WatchVideo";
-			v.GetComponent<PopUp>().setPopUp("Watch Video!","Watch Video and get reward of 100 Cash","Watch Now","RewardedVideo");
-			v.gameObject.transform.SetParent(GC.gameObject.transform, false);
+			GameObject popUp = Instantiate(GC.popup);//PopUp
+			popUp.name = "WatchVideo";
+			popUp.GetComponent<PopUp>().setPopUp("Watch Video!","Watch Video and get reward of 100 Cash","Watch Now","RewardedVideo");
+			popUp.gameObject.transform.SetParent(GC.gameObject.transform, false);
 		}
 		else if(btn_type == "rateus")
 		{

@@ -98,10 +98,10 @@ public class GamePlayController : MonoBehaviour
 		}
 		if (isGameStarted) {
 			time -= Time.deltaTime;
-			int seconds = Mathf.FloorToInt (time / 60);
-			int minutes = Mathf.FloorToInt (seconds / 60f);
-			int secs = Mathf.FloorToInt (time - (seconds * 60));
-			GameTimerTxt.text = string.Format ("{00:00}:{01:0}:{02:00}", minutes, seconds, secs);
+			int minutes = Mathf.FloorToInt (time / 60);
+			int hours = Mathf.FloorToInt (minutes / 60f);
+			int secs = Mathf.FloorToInt (time - (minutes * 60));
+			GameTimerTxt.text = string.Format ("{00:00}:{01:0}:{02:00}", hours, minutes, secs);
 			if (time < 1) {
 				time = 0;
 				isGameStarted = false;
@@ -119,10 +119,10 @@ public class GamePlayController : MonoBehaviour
 	{
 		hitText.text = name + " Shot";
 		hitText.CrossFadeAlpha (1.0f, 0.2f, true);
-		StartCoroutine (delayed ());
+		StartCoroutine (hideHitText ());
 	}
 
-	private IEnumerator delayed ()
+	private IEnumerator hideHitText ()
 	{
 		yield return new WaitForSeconds (2.0f);
 		hitText.CrossFadeAlpha (0.0f, 0.2f, true);

@@ -61,8 +61,8 @@ public class InappStore : MonoBehaviour
 
     void GetDataForItems()
     {
-        TextAsset T = Resources.Load("CustomData/Inapp") as TextAsset;
-        readingData(T.text);
+        TextAsset textAsset = Resources.Load("CustomData/Inapp") as TextAsset;
+        readingData(textAsset.text);
     }
 
     public void showPack(string name)
@@ -154,10 +154,10 @@ public class InappStore : MonoBehaviour
                     cash[j] = new cash_packs();
                     for (int k = 0; k < cash_packInfo; k++)
                     {
-                        XmlNode cash_packs = item2.ChildNodes.Item(k);
-                        if (cash_packs.Name == "id")
+                        XmlNode info = item2.ChildNodes.Item(k);
+                        if (info.Name == "id")
                         {
-                            cash[j]._id = cash_packs.InnerText;
+                            cash[j]._id = info.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (cash[j]._id == googlePlayKey.SKU)
@@ -166,9 +166,9 @@ public class InappStore : MonoBehaviour
                                 }
                             }
                         }
-                        else if (cash_packs.Name == "value")
+                        else if (info.Name == "value")
                         {
-                            cash[j]._value = cash_packs.InnerText;
+                            cash[j]._value = info.InnerText;
                             CashUI[j].UI_value.text = cash[j]._value;
                         }
                     }
@@ -186,10 +186,10 @@ public class InappStore : MonoBehaviour
                     gold[j] = new gold_packs();
                     for (int k = 0; k < gold_packInfo; k++)
                     {
-                        XmlNode gold_packs = item2.ChildNodes.Item(k);
-                        if (gold_packs.Name == "id")
+                        XmlNode info = item2.ChildNodes.Item(k);
+                        if (info.Name == "id")
                         {
-                            gold[j]._id = gold_packs.InnerText;
+                            gold[j]._id = info.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (gold[j]._id == googlePlayKey.SKU)
@@ -198,9 +198,9 @@ public class InappStore : MonoBehaviour
                                 }
                             }
                         }
-                        else if (gold_packs.Name == "value")
+                        else if (info.Name == "value")
                         {
-                            gold[j]._value = gold_packs.InnerText;
+                            gold[j]._value = info.InnerText;
                             GoldUI[j].UI_value.text = gold[j]._value;
                         }
                     }
@@ -218,10 +218,10 @@ public class InappStore : MonoBehaviour
                     offer[j] = new offer_packs();
                     for (int k = 0; k < offer_packInfo; k++)
                     {
-                        XmlNode offer_packs = item2.ChildNodes.Item(k);
-                        if (offer_packs.Name == "id")
+                        XmlNode info = item2.ChildNodes.Item(k);
+                        if (info.Name == "id")
                         {
-                            offer[j]._id = offer_packs.InnerText;
+                            offer[j]._id = info.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (offer[j]._id == googlePlayKey.SKU)
@@ -230,9 +230,9 @@ public class InappStore : MonoBehaviour
                                 }
                             }
                         }
-                        else if (offer_packs.Name == "value")
+                        else if (info.Name == "value")
                         {
-                            offer[j]._value = offer_packs.InnerText;
+                            offer[j]._value = info.InnerText;
                             OfferUI[j].UI_value.text = offer[j]._value;
                         }
                     }
@@ -246,14 +246,14 @@ public class InappStore : MonoBehaviour
                 for (int j = 0; j < total_featured_packs; j++)
                 {
                     XmlNode item2 = pack.ChildNodes.Item(j);
-                    int feadtured_packInfo = item2.ChildNodes.Count;
+                    int featured_packInfo = item2.ChildNodes.Count;
                     featured[j] = new featured_packs();
-                    for (int k = 0; k < feadtured_packInfo; k++)
+                    for (int k = 0; k < featured_packInfo; k++)
                     {
-                        XmlNode featured_packs = item2.ChildNodes.Item(k);
-                        if (featured_packs.Name == "id")
+                        XmlNode info = item2.ChildNodes.Item(k);
+                        if (info.Name == "id")
                         {
-                            featured[j]._id = featured_packs.InnerText;
+                            featured[j]._id = info.InnerText;
                             foreach (GoogleProductTemplate googlePlayKey in SA_Singleton<AndroidInAppPurchaseManager>.instance.Inventory.Products)
                             {
                                 if (featured[j]._id == googlePlayKey.SKU)
@@ -262,9 +262,9 @@ public class InappStore : MonoBehaviour
                                 }
                             }
                         }
-                        else if (featured_packs.Name == "value")
+                        else if (info.Name == "value")
                         {
-                            featured[j]._value = featured_packs.InnerText;
+                            featured[j]._value = info.InnerText;
                             FeaturedUI[j].UI_value.text = featured[j]._value;
                         }
                     }

@@ -81,7 +81,7 @@ public class LeaderBoardManager : MonoBehaviour {
 			Debug.Log("Connected!");
 		}
 		else {
-			Debug.Log("C0nnection failed with code: " + result.code.ToString());
+			Debug.Log("Connection failed with code: " + result.code.ToString());
 			GameObject popup=Instantiate(GC.popup);
 			popup.GetComponent<PopUp>().setPopUp("Login Failed","Internet Connection Failed to Login","OK","ok");
 			popup.transform.SetParent(GC.gameObject.transform,false);

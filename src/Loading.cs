@@ -5,7 +5,7 @@ public class Loading : MonoBehaviour {
 public Image bar;
 
 
-	private AsyncOperation a;
+	private AsyncOperation loadOperation;
 	public GameObject DeerModelCam;
 	public Camera ModelCamera;
 	private bool isAdd=false;
@@ -24,19 +24,19 @@ public Image bar;
 
 	public void levelName(string level)
 	{
-		a=Application.LoadLevelAsync(level);
+		loadOperation=Application.LoadLevelAsync(level);
 	
 	}
 	void Update () {
 	
-		bar.fillAmount = a.progress;
-		if(a.progress > 0.5f && !isAdd)
+		bar.fillAmount = loadOperation.progress;
+		if(loadOperation.progress > 0.5f && !isAdd)
 		{
 			isAdd=true;
 			AllAds adObj=FindObjectOfType<AllAds>();
 			adObj.ShowInterstitialAd();
 		}
-		if(a.isDone)
+		if(loadOperation.isDone)
 		{
 			Destroy(this.gameObject);
 		}

@@ -23,9 +23,9 @@ public class MainMenuDeerShowHide : MonoBehaviour {
 
 	}
 	public void ShowDeer () {
-		StartCoroutine(dispalayWait());
+		StartCoroutine(displayWait());
 	}
-	IEnumerator dispalayWait()
+	IEnumerator displayWait()
 	{
 		yield return new WaitForSeconds (0.3f);
 		if(DeerObjSkin!=null)

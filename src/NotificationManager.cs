@@ -59,10 +59,10 @@ public class NotificationManager : MonoBehaviour {
 			
 			
 			
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("NowDate"));
+			long nowDate = Convert.ToInt64(PlayerPrefs.GetString("NowDate"));
 			
 			//Convert the old time from binary to DataTime
-			DateTime oldDate = DateTime.FromBinary(temp);
+			DateTime oldDate = DateTime.FromBinary(nowDate);
 			
 			print("oldDate: " + oldDate);
 			

@@ -24,7 +24,7 @@ public class PlayerDamage : MonoBehaviour
         if (!getAttack)
         {
             getAttack = true;
-            StartCoroutine(_delay());
+            StartCoroutine(attackDelay());
         }
         HealthBar.fillAmount = PlayerHealth / 100F;
         if (PlayerHealth < 1)
@@ -35,7 +35,7 @@ public class PlayerDamage : MonoBehaviour
         }
     }
 
-    IEnumerator _delay()
+    IEnumerator attackDelay()
     {
         yield return new WaitForSeconds(2);
         getAttack = false;

@@ -39,12 +39,12 @@ public class PlayerLevels : MonoBehaviour
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.LoadXml(file);
         XmlNode Item;
-        XmlNode XPl = xmlDoc.LastChild.LastChild;
-        int numOfMissions = XPl.ChildNodes.Count;
+        XmlNode Levels = xmlDoc.LastChild.LastChild;
+        int numOfLevels = Levels.ChildNodes.Count;
 
-        for (int i = 0; i < numOfMissions; i++)
+        for (int i = 0; i < numOfLevels; i++)
         {
-            Item = XPl.ChildNodes.Item(i);
+            Item = Levels.ChildNodes.Item(i);
             if (Item.Name.Equals("xp_" + PlayerPrefs.GetInt("curr_lvl").ToString()))
             {
                 int lengthItem = Item.ChildNodes.Count;

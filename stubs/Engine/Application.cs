@@ -61,18 +61,18 @@ namespace UnityEngine
 		{
 			get { return prefs ?? (prefs = new Dictionary<string, string>()); }
 		}
-		static string File_ { get { return Application.persistentDataPath == null ? null : Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+		static string PrefsFile { get { return Application.persistentDataPath == null ? null : Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
 
 		internal static void Load()
 		{
-			prefs = File.Exists(File_) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(File_)) : null;
+			prefs = File.Exists(PrefsFile) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(PrefsFile)) : null;
 		}
 		static void Save()
 		{
-			if (File_ == null)
+			if (PrefsFile == null)
 				return;
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(File_, JsonSerializer.Serialize(Prefs));
+			File.WriteAllText(PrefsFile, JsonSerializer.Serialize(Prefs));
 		}
 		static void Set(string key, string value) { Prefs[key] = value; Save(); }
 		static string Get(string key, char type)
