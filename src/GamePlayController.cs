@@ -216,26 +216,26 @@ public class GamePlayController : MonoBehaviour
 	public void showLoadingBar (string gameStatus)
 	{
 		if (gameStatus.Equals ("paused")) {
-			GameObject loadinObject = Instantiate (LoadingObj);
-			loadinObject.name = "Loading...";
+			GameObject loadingObject = Instantiate (LoadingObj);
+			loadingObject.name = "Loading...";
 			if (action.Equals ("replay")) {
 				PlayerPrefs.SetFloat ("Timer", PlayerPrefs.GetFloat ("Timer") + Time.timeSinceLevelLoad);
-				loadinObject.GetComponent<Loading> ().levelName (Application.loadedLevelName);
+				loadingObject.GetComponent<Loading> ().levelName (Application.loadedLevelName);
 			} else if (action.Equals ("main")) {
 				PlayerPrefs.SetFloat ("Timer", PlayerPrefs.GetFloat ("Timer") + Time.timeSinceLevelLoad);
-				loadinObject.GetComponent<Loading> ().levelName ("Main");
+				loadingObject.GetComponent<Loading> ().levelName ("Main");
 				PlayerPrefs.SetString ("GameStatus", "NONE");
 			}
-			loadinObject.gameObject.transform.SetParent (CanvasObj.transform, false);
+			loadingObject.gameObject.transform.SetParent (CanvasObj.transform, false);
 		} else if (gameStatus.Equals ("gameover") || gameStatus.Equals ("gameup")) {
 			action = gameStatus;
 
-			GameObject loadinObject = Instantiate (LoadingObj);
-			loadinObject.name = "Loading...";
+			GameObject loadingObject = Instantiate (LoadingObj);
+			loadingObject.name = "Loading...";
 			PlayerPrefs.SetFloat ("Timer", PlayerPrefs.GetFloat ("Timer") + Time.timeSinceLevelLoad);
 
-			loadinObject.GetComponent<Loading> ().levelName ("Main");
-			loadinObject.gameObject.transform.SetParent (CanvasObj.transform, false);
+			loadingObject.GetComponent<Loading> ().levelName ("Main");
+			loadingObject.gameObject.transform.SetParent (CanvasObj.transform, false);
 		}
 
 	}

@@ -24,7 +24,7 @@ public class LevelSelection : MonoBehaviour {
 		public int fog{get;set;}
 		public int humidity{get;set;}
 		public int temperature{get;set;}
-		public int visibilty{get;set;}
+		public int visibility{get;set;}
 	}
 
 	void setValues(string season)
@@ -35,7 +35,7 @@ public class LevelSelection : MonoBehaviour {
 			SpringSeason=new missions();
 			SpringSeason.fog=10;
 			SpringSeason.humidity = 40;
-			SpringSeason.visibilty = 5;
+			SpringSeason.visibility = 5;
 			SpringSeason.temperature =25;
 			SpringSeason.image=springImage;
 
@@ -46,7 +46,7 @@ public class LevelSelection : MonoBehaviour {
 			SnowSeason=new missions();
 			SnowSeason.fog=30;
 			SnowSeason.humidity = 65;
-			SnowSeason.visibilty = 2;
+			SnowSeason.visibility = 2;
 			SnowSeason.temperature =-17;
 			SnowSeason.image=snowImage;
 			
@@ -56,7 +56,7 @@ public class LevelSelection : MonoBehaviour {
 			AutumnSeason=new missions();
 			AutumnSeason.fog=3;
 			AutumnSeason.humidity = 20;
-			AutumnSeason.visibilty = 10;
+			AutumnSeason.visibility = 10;
 			AutumnSeason.temperature =30;
 			AutumnSeason.image=autumnImage;
 			
@@ -70,7 +70,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 			seasonImage.sprite=SpringSeason.image;
 			temperatureText.text=SpringSeason.temperature.ToString()+degree.ToString()+ " C";
-			visibilityText.text=SpringSeason.visibilty.ToString()+" KM";
+			visibilityText.text=SpringSeason.visibility.ToString()+" KM";
 			fogText.text=SpringSeason.fog.ToString()+" %";
 			humidityText.text=SpringSeason.humidity.ToString()+" %";
 
@@ -79,7 +79,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 			seasonImage.sprite=SnowSeason.image;
 			temperatureText.text=SnowSeason.temperature.ToString()+degree.ToString()+ " C";
-			visibilityText.text=SnowSeason.visibilty.ToString()+" KM";
+			visibilityText.text=SnowSeason.visibility.ToString()+" KM";
 			fogText.text=SnowSeason.fog.ToString()+" %";
 			humidityText.text=SnowSeason.humidity.ToString()+" %";
 			
@@ -88,7 +88,7 @@ public class LevelSelection : MonoBehaviour {
 		{
 			seasonImage.sprite=AutumnSeason.image;
 			temperatureText.text=AutumnSeason.temperature.ToString()+degree.ToString()+ " C";
-			visibilityText.text=AutumnSeason.visibilty.ToString()+" KM";
+			visibilityText.text=AutumnSeason.visibility.ToString()+" KM";
 			fogText.text=AutumnSeason.fog.ToString()+" %";
 			humidityText.text=AutumnSeason.humidity.ToString()+" %";
 
