@@ -118,7 +118,7 @@ public static class Game
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
 		{
 			ParameterInfo[] ps = m.GetParameters();
-			string[] given = w.Length < 2 ? new string[0] : ps.Length == 1 ? new[] { w[1] } : words;
+			string[] given = ps.Length == 1 && w.Length > 1 ? new[] { w[1] } : words;
 			if (m.Name != name || ps.Length != given.Length)
 				continue;
 			string control;
